@@ -178,7 +178,7 @@ namespace CYBEVIO.TimeController.GUI
 			try
 			{
 				System.Resources.ResourceManager resManager
-					= new System.Resources.ResourceManager("CYBEVIO.Screenspy.GUI.TimeControllerString",typeof(frmAbout).Assembly);
+					= new System.Resources.ResourceManager("CYBEVIO.TimeController.GUI.TimeControllerString",typeof(frmAbout).Assembly);
 				this.Text=resManager.GetString("frmAbout.Text");
 				this.btnRegister.Text=resManager.GetString("frmAbout.btnRegister");
 				this.errorRegister=resManager.GetString("frmAbout.errorRegister");

@@ -114,7 +114,7 @@ namespace CYBEVIO.TimeController.GUI
             restrictionSchedule.scheduleChanged+=new RestrictionScheduleChanged(restrictionSchedule_scheduleChanged);
 
             doUpdateRetArr = false;
-            restrictionSchedule = schedule;
+            Schedule = schedule;
             doUpdateRetArr = true;
         }
 
