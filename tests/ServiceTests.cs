@@ -22,6 +22,7 @@ public class ServiceTests
                 try { Assert.Equal(0, spy.getValue()); break; }
                 catch(Exception) when (tries < 50) { Thread.Sleep(200); }
             }
+            Assert.Null(((MarshalByRefObject)spy).GetLifetimeService()); // no lease to expire while idle
             spy.SetLoggedOnUser("S-1-5-21-1000");
             spy.UpdateRestictions();
             spy.StopServer();

@@ -12,6 +12,13 @@ namespace CYBEVIO.CopDad.Server
         public SpyServer()
         {}
 
+        public override object InitializeLifetimeService()
+        {
+            // No lease: the service serves this one instance until it is stopped, however long
+            // it stays idle.
+            return null;
+        }
+
 
         public int getValue()
         {

@@ -199,7 +199,9 @@ namespace CYBEVIO.TimeController.GUI
 		private void frmAbout_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			Graphics grfx=Graphics.FromHwnd(this.Handle);
-			grfx.DrawLine(new Pen(Color.LightGray,3),10,200,370,200);
+			Pen linePen=new Pen(Color.LightGray,3);
+			grfx.DrawLine(linePen,10,200,370,200);
+			linePen.Dispose();
 			grfx.Dispose();
 		}
 

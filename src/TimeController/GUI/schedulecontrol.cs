@@ -424,9 +424,11 @@ namespace CYBEVIO.TimeController.GUI
                 // doUpdateRetArr is true here, each cell change also passes through
                 // schdlButton_OnCheckedChanged, which writes the value back and may raise
                 // OnScheduleChanged per cell.
+                restrictionSchedule.scheduleChanged -=new RestrictionScheduleChanged(restrictionSchedule_scheduleChanged);
                 restrictionSchedule = value;
                 // Subscribing keeps the grid in step with later changes made directly on the
-                // assigned schedule.
+                // assigned schedule. The previous schedule was let go above, so only this one
+                // drives the grid, once.
                 restrictionSchedule.scheduleChanged +=new RestrictionScheduleChanged(restrictionSchedule_scheduleChanged);
                 for(int i = 0; i < 7; i++)
                 {
