@@ -142,7 +142,7 @@ namespace CYBEVIO.TimeController.GUI
             btnAll.Location = new System.Drawing.Point(0, 0);
             btnAll.Name = "btnAll";
             btnAll.Size = new System.Drawing.Size(buttonSize, buttonHeight);
-            btnAll.Anchor = ((AnchorStyles) (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right));
+            btnAll.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             // Tab order runs: All is 0, days are 1-7, hour headers are 8-31, and cells are 32-199
             // in day-major order.
             btnAll.TabIndex = tIndex;
@@ -163,7 +163,7 @@ namespace CYBEVIO.TimeController.GUI
                 // 0.
                 daysArray[i].Tag = new ButtonDate(i, 0);
                 daysArray[i].Size = new System.Drawing.Size(buttonSize, buttonHeight);
-                daysArray[i].Anchor = ((AnchorStyles) (AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right));
+                daysArray[i].Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
                 daysArray[i].TabIndex = tIndex;
                 daysArray[i].Click +=new EventHandler(Days_Click);
                 daysArray[i].Text = labels[i];
@@ -183,7 +183,7 @@ namespace CYBEVIO.TimeController.GUI
                 hoursArray[i].Location = new System.Drawing.Point(buttonSize + i * hourFrameSize, 0);
                 hoursArray[i].Name = "hours" + i.ToString();
                 hoursArray[i].Size = new System.Drawing.Size(hourFrameSize, buttonHeight);
-                hoursArray[i].Anchor = ((AnchorStyles) (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right));
+                hoursArray[i].Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
                 hoursArray[i].TabIndex = tIndex;
                 // Only the hour part of this tag is read by Hours_Click.
                 hoursArray[i].Tag = new ButtonDate(0, i);
@@ -212,7 +212,7 @@ namespace CYBEVIO.TimeController.GUI
                 btnArray[day,hour].Location = new System.Drawing.Point(buttonSize + hour * hourFrameSize, (day + 1) * buttonHeight);
                 btnArray[day,hour].Name = "button" + btnCounter.ToString();
                 btnArray[day,hour].Size = new System.Drawing.Size(hourFrameSize, buttonHeight);
-                btnArray[day,hour].Anchor = ((AnchorStyles) (AnchorStyles.Bottom | AnchorStyles.Right));
+                btnArray[day,hour].Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
                 btnArray[day,hour].TabIndex = tIndex;
                 btnArray[day,hour].Tag = new ButtonDate(day, hour);
                 btnArray[day,hour].OnCheckedChanged +=new CYBEVIO.Controls.CheckedChangedEventHandler(schdlButton_OnCheckedChanged);
