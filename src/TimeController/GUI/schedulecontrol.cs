@@ -519,8 +519,7 @@ namespace CYBEVIO.TimeController.GUI
             set
             {
                 allColor = value;
-                for(int i = 0; i < 24; i++)
-                    btnAll.BackColor = allColor;
+                btnAll.BackColor = allColor;
             }
         }
 
